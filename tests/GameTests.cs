@@ -5,7 +5,7 @@ using Xunit;
 public class GameTests : Play
 {
     [Fact]
-    public void StartingALevelShowsTheBladeOneTurningCircleAndTheLevels()
+    public void StartingALevelShowsTheBladeOneCircleAndTheLevels()
     {
         PlayerPrefs.SetInt("level", 4);
         var game = StartGame();
@@ -118,8 +118,7 @@ public class GameTests : Play
         game.No = 1;
         game.GenerateNewLevel();
         var circle = Circle(game);
-        WaitFor(() => System.Math.Abs(circle.GetChild(0).position.x) < 0.1f);
-        Do("tap");
+        Hit(game, "wait 0");
         WaitFor(() => game.Splash.activeSelf);
         Do("wait 1.2");
         Assert.Equal(0, circle.childCount);
