@@ -82,7 +82,6 @@ namespace UnityEngine
                 return;
             foreach (var g in roots.Where(g => !g.keep).ToList())
                 Object.Destroy(g);
-            RemoveDestroyed();
             scene = pendingScene;
             pendingScene = null;
             loads++;
@@ -96,7 +95,7 @@ namespace UnityEngine
 
         static void RemoveDestroyed()
         {
-            foreach (var g in All(roots).Where(g => g.destroyed && !(g.transform.parent is Transform p && p.gameObject.destroyed)).ToList())
+            foreach (var g in All(roots).Where(g => g.destroyed).ToList())
                 g.transform.parent = null;
             roots.RemoveAll(g => g.destroyed);
             routines.RemoveAll(r => !r.owner);
