@@ -64,9 +64,9 @@ namespace UnityEngine
                 if (b && b.enabledNow && b.started)
                     b.Send("Update");
             foreach (var r in routines.ToList())
-                if (routines.Contains(r) && r.owner && r.frame < frame && Time.time >= r.at - 1e-4f)
+                if (routines.Contains(r) && r.owner && r.frame < frame && Due(r.at))
                     Advance(r);
-            foreach (var call in invokes.Where(i => Time.time >= i.at - 1e-4f).ToList())
+            foreach (var call in invokes.Where(i => Due(i.at)).ToList())
             {
                 invokes.Remove(call);
                 if (call.owner)
@@ -74,6 +74,9 @@ namespace UnityEngine
             }
             EndOfFrame();
         }
+
+        // Scaled time adds up in float steps, so a wait is due within a small margin.
+        static bool Due(float at) => Time.time >= at - 1e-4f;
 
         static void EndOfFrame()
         {
