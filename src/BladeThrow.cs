@@ -59,7 +59,7 @@ public class BladeThrow : MonoBehaviour
     
     void Update()
     {
-        if((Input.GetMouseButtonDown(0)) && isActive == true)
+        if((Input.GetMouseButtonDown(0)) && isActive == true && rb.constraints != RigidbodyConstraints2D.None)
         { 
          
                 rb.constraints = RigidbodyConstraints2D.None;
@@ -71,8 +71,8 @@ public class BladeThrow : MonoBehaviour
             
 
         }
-        // isActive is set back to true in the same frame as the throw, so a tap during the 0.6 s
-        // flight can start another throw and another return coroutine.
+        // isActive is set back to true in the same frame as the throw; a tap during the 0.6 s
+        // flight is ignored as the blade is unfrozen until it returns.
         if(isActive==false)
         {
             StartCoroutine(EnableWeapon());

@@ -140,6 +140,7 @@ public class Menu : MonoBehaviour
     {
         if (AdsManager.Instance)
         {
+            AdsManager.Instance.OnRewardedVideoCallBack -= Instance_OnRewardedVideoCallBack;
             AdsManager.Instance.OnRewardedVideoCallBack += Instance_OnRewardedVideoCallBack;
             AdsManager.Instance.ShowUnityAds_RewardedVideo(AdsManager.Rewrad.Cash, 100);
         }

@@ -135,6 +135,7 @@ public class gameplay : MonoBehaviour
     {
         if (AdsManager.Instance)
         {
+            AdsManager.Instance.OnRewardedVideoCallBack -= Instance_OnRewardedVideoCallBack;
             AdsManager.Instance.OnRewardedVideoCallBack += Instance_OnRewardedVideoCallBack;
             AdsManager.Instance.ShowUnityAds_RewardedVideo(AdsManager.Rewrad.DoubleReward, 100);
         }

@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using Xunit;
 
 public class GameTests : Play
@@ -26,11 +27,10 @@ public class GameTests : Play
         Assert.True(circle.childCount < fruits);
         Assert.Contains("[sound] hit", output.ToString());
         Assert.True(game.Splash.activeSelf);
-        Do("wait 0.5");
+        Do("tap", "wait 0.5");
         Assert.Equal("(0.00, -3.00)", blade.position.ToString());
-        Assert.False(game.Fail.activeSelf);
         Do("wait 0.7");
-        Assert.False(game.Splash.activeSelf);
+        Assert.False(game.Fail.activeSelf || game.Splash.activeSelf);
     }
 
     [Fact]
@@ -97,6 +97,9 @@ public class GameTests : Play
     public void ADoubleRewardVideoGivesFiftyCash()
     {
         StartGame();
+        Advertisement.ready = false;
+        Do("gameplay.RewardedAd", "gameplay.RewardedAd");
+        Advertisement.ready = true;
         Do("gameplay.RewardedAd");
         Assert.Equal(50, PlayerPrefs.GetInt("cash"));
     }

@@ -59,6 +59,9 @@ public class MenuTests : Play
     [Fact]
     public void ARewardedVideoGivesFiftyCashOnlyWhenWatchedToTheEnd()
     {
+        Advertisement.ready = false;
+        Do("Menu.RewardedAd", "Menu.RewardedAd");
+        Advertisement.ready = true;
         Do("Menu.RewardedAd");
         Assert.Equal(50, PlayerPrefs.GetInt("cash"));
         Advertisement.viewerResult = ShowResult.Skipped;

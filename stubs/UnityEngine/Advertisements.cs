@@ -15,7 +15,8 @@ namespace UnityEngine.Advertisements
         public static bool isSupported => true;
         public static bool isInitialized { get; private set; }
 
-        // What the viewer does with the next rewarded videos; only tests set another result.
+        // Whether ads are loaded, and what the viewer does with the next rewarded videos; only tests change them.
+        public static bool ready = true;
         public static ShowResult viewerResult = ShowResult.Finished;
 
         public static void Initialize(string gameId, bool testMode = false)
@@ -24,7 +25,7 @@ namespace UnityEngine.Advertisements
             Console.WriteLine("[ad] service started for game " + gameId + (testMode ? " in test mode" : ""));
         }
 
-        public static bool IsReady(string placementId = null) => isInitialized;
+        public static bool IsReady(string placementId = null) => isInitialized && ready;
 
         public static void Show() => Show("video", null);
 
@@ -39,6 +40,7 @@ namespace UnityEngine.Advertisements
         internal static void Reset()
         {
             isInitialized = false;
+            ready = true;
             viewerResult = ShowResult.Finished;
         }
 
