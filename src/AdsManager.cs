@@ -39,14 +39,14 @@ public class AdsManager : MonoBehaviour
     #region Ad Events
 
 
-    public delegate void OnRewardedVideo(VideoResults result, Rewrad reward, int amount);
+    public delegate void OnRewardedVideo(VideoResults result, Reward reward, int amount);
 
     public event OnRewardedVideo OnRewardedVideoCallBack;
 
 
 
     private VideoResults videoresult;
-    private Rewrad reward;
+    private Reward reward;
     private int rewardamount;
     #endregion
     #region Defualt Events
@@ -153,7 +153,7 @@ public class AdsManager : MonoBehaviour
     /// Shows nothing and raises no callback when not initialized or the rewarded placement is not
     /// ready, so a subscriber attached before this call stays subscribed.
     /// </summary>
-    public void ShowUnityAds_RewardedVideo(Rewrad rewardType, int valueOfReward)
+    public void ShowUnityAds_RewardedVideo(Reward rewardType, int valueOfReward)
     {
         if (!Advertisement.isInitialized)
             return;
@@ -205,7 +205,7 @@ public class AdsManager : MonoBehaviour
     #endregion
 
 
-    public enum Rewrad
+    public enum Reward
     {
         Cash,
         Gold,

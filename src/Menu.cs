@@ -142,7 +142,7 @@ public class Menu : MonoBehaviour
         {
             AdsManager.Instance.OnRewardedVideoCallBack -= Instance_OnRewardedVideoCallBack;
             AdsManager.Instance.OnRewardedVideoCallBack += Instance_OnRewardedVideoCallBack;
-            AdsManager.Instance.ShowUnityAds_RewardedVideo(AdsManager.Rewrad.Cash, 100);
+            AdsManager.Instance.ShowUnityAds_RewardedVideo(AdsManager.Reward.Cash, 100);
         }
 
     }
@@ -150,9 +150,9 @@ public class Menu : MonoBehaviour
     /// Rewards 50 cash, not the 100 passed when the ad was requested, and unsubscribes after any
     /// result.
     /// </summary>
-    private void Instance_OnRewardedVideoCallBack(AdsManager.VideoResults result, AdsManager.Rewrad reward, int amount)
+    private void Instance_OnRewardedVideoCallBack(AdsManager.VideoResults result, AdsManager.Reward reward, int amount)
     {
-        if (result == AdsManager.VideoResults.Completed && reward == AdsManager.Rewrad.Cash)
+        if (result == AdsManager.VideoResults.Completed && reward == AdsManager.Reward.Cash)
         {
             PlayerPrefs.SetInt("cash", PlayerPrefs.GetInt("cash") + 50);
         }

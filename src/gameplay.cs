@@ -137,7 +137,7 @@ public class gameplay : MonoBehaviour
         {
             AdsManager.Instance.OnRewardedVideoCallBack -= Instance_OnRewardedVideoCallBack;
             AdsManager.Instance.OnRewardedVideoCallBack += Instance_OnRewardedVideoCallBack;
-            AdsManager.Instance.ShowUnityAds_RewardedVideo(AdsManager.Rewrad.DoubleReward, 100);
+            AdsManager.Instance.ShowUnityAds_RewardedVideo(AdsManager.Reward.DoubleReward, 100);
         }
 
     }
@@ -145,9 +145,9 @@ public class gameplay : MonoBehaviour
     /// Rewards 50 cash, not the 100 passed when the ad was requested, and unsubscribes after any
     /// result.
     /// </summary>
-    private void Instance_OnRewardedVideoCallBack(AdsManager.VideoResults result, AdsManager.Rewrad reward, int amount)
+    private void Instance_OnRewardedVideoCallBack(AdsManager.VideoResults result, AdsManager.Reward reward, int amount)
     {
-        if (result == AdsManager.VideoResults.Completed && reward == AdsManager.Rewrad.DoubleReward)
+        if (result == AdsManager.VideoResults.Completed && reward == AdsManager.Reward.DoubleReward)
         {
             PlayerPrefs.SetInt("cash", PlayerPrefs.GetInt("cash") + 50);
         }

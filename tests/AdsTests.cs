@@ -27,7 +27,7 @@ public class AdsTests : Play
         Engine.Step();
         Assert.Contains("error: Failed to initialize Unity Ads. Game ID is null or empty.", output.ToString());
         ads.LoadingAd();
-        ads.ShowUnityAds_RewardedVideo(AdsManager.Rewrad.Cash, 100);
+        ads.ShowUnityAds_RewardedVideo(AdsManager.Reward.Cash, 100);
         Assert.DoesNotContain("[ad]", output.ToString());
     }
 
