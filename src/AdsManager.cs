@@ -79,12 +79,8 @@ public class AdsManager : MonoBehaviour
 
     void InitializingUnityAds()
     {
-        string gameId = null;
-
-
-
         //Setup your individual gameIds for each platform
-        gameId = UnityAdsIds;
+        string gameId = UnityAdsIds;
 
         // With no game ID nothing is initialized, and every show method guarded by
         // Advertisement.isInitialized then does nothing.
